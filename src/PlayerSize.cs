@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class PlayerSize : MonoBehaviour {
+
+	private Transform playerModel;
+	private SphereCollider playerCollider;
+	public float speedToSize = 2f;
+
+	private void Start () {
+		foreach (Transform child in transform) {
+			if(child.tag == Tags.playerModel) {
+				playerModel = child;
+			}
+		}
+		playerCollider = GetComponent<SphereCollider>();
+	}
+	
+	/// <summary>
+	/// Ball scale follows forward speed, e.g. speed 10 with speedToSize 2 gives scale 5 and
+	/// collider radius 2.5.
+	/// </summary>
+	private void FixedUpdate () {
+		float speed = rigidbody.velocity.z;
+		// A zero speed is replaced by 2 so the ball never scales to nothing.
+		if(speed == 0f) {
+			speed = 2f;
+		}
+		float mscale = speed / speedToSize;
+		playerModel.localScale = new Vector3(mscale, mscale, mscale);
+		playerCollider.radius = mscale / 2f;
+	}
+
+	public void ResetScale() {
+		playerModel.localScale = new Vector3(1.0f, 1.0f, 1.0f);
+		playerCollider.radius = 0.5f;
+	}
+}
