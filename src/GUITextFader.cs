@@ -48,5 +48,10 @@ public class GUITextFader : MonoBehaviour {
 		text.enabled = true;
 		startTime = Time.time;
 		isFading = true;
+		// A fade asked for after the last one reached zero, but before Update hid the text, would
+		// otherwise be cut off at once.
+		Color newColor = text.color;
+		newColor.a = startOpacity;
+		text.color = newColor;
 	}
 }
