@@ -88,6 +88,7 @@ public class PlayerMotor : MonoBehaviour {
 	}
 	
 	private void OnCollisionEnter(Collision other) {
+		blockAcceleration = true;
 	}
 
 	private void OnCollisionExit(Collision other) {

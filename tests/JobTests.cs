@@ -152,6 +152,23 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void TouchingBlocksAccelerationUntilItEnds() {
+		Race();
+		GameObject cell = Find("Cell1");
+		// Slowest speed, just short of the cell; then accelerate into it.
+		Program.Hold(13f);
+		float before = 0f;
+		for(int frame = 0; frame < 100 && cell.GetComponent<Rigidbody>().constraints != RigidbodyConstraints.None; frame++) {
+			before = SpeedZ("Player1");
+			Program.Hold(0.02f, "e");
+		}
+		Assert.True(SpeedZ("Player1") < before);
+		float touching = SpeedZ("Player1");
+		Program.Hold(0.1f, "e");
+		Assert.True(SpeedZ("Player1") > touching);
+	}
+
+	[Fact]
 	public void FirstThroughTheFinishWinsAndLaterFinishesChangeNothing() {
 		Race();
 		Program.Hold(10f, "e", "o");
