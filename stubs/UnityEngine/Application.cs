@@ -30,16 +30,16 @@ namespace UnityEngine {
 			nextLevel = -1;
 			loadedLevel = index;
 			levels[index]();
-			foreach(MonoBehaviour behaviour in Behaviours()) {
+			foreach(MonoBehaviour behaviour in Components<MonoBehaviour>()) {
 				behaviour.Send("Awake");
 			}
 		}
 
-		private static IEnumerable<MonoBehaviour> Behaviours() {
+		private static IEnumerable<T> Components<T>() where T : Component {
 			foreach(GameObject g in GameObject.all) {
 				foreach(Component component in g.components) {
-					if(component is MonoBehaviour behaviour) {
-						yield return behaviour;
+					if(component is T found) {
+						yield return found;
 					}
 				}
 			}
@@ -50,7 +50,7 @@ namespace UnityEngine {
 		/// due Destroys and a level asked for.
 		/// </summary>
 		public static void Frame() {
-			foreach(MonoBehaviour behaviour in Behaviours()) {
+			foreach(MonoBehaviour behaviour in Components<MonoBehaviour>()) {
 				if(behaviour.enabled && !behaviour.started) {
 					behaviour.started = true;
 					behaviour.Send("Start");
@@ -79,7 +79,7 @@ namespace UnityEngine {
 		}
 
 		private static void SendEnabled(string message) {
-			foreach(MonoBehaviour behaviour in Behaviours()) {
+			foreach(MonoBehaviour behaviour in Components<MonoBehaviour>()) {
 				if(behaviour.enabled) {
 					behaviour.Send(message);
 				}
@@ -88,14 +88,7 @@ namespace UnityEngine {
 
 		// Colliders touch where their boxes overlap; a pair counts only where one has a Rigidbody.
 		private static void Contacts() {
-			List<Collider> colliders = new List<Collider>();
-			foreach(GameObject g in GameObject.all) {
-				foreach(Component component in g.components) {
-					if(component is Collider collider) {
-						colliders.Add(collider);
-					}
-				}
-			}
+			List<Collider> colliders = new List<Collider>(Components<Collider>());
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
 			for(int i = 0; i < colliders.Count; i++) {
 				for(int j = i + 1; j < colliders.Count; j++) {
