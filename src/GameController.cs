@@ -70,9 +70,11 @@ public class GameController : MonoBehaviour {
 			}
 			else {
 				messager.Announce("3");
-				// Called every frame of the first second, so the clip restarts each frame during
-				// "3".
-				audio.Play();
+				// Reached every frame of the first second; started only when not playing, so the
+				// clip is not restarted each frame.
+				if(!audio.isPlaying) {
+					audio.Play();
+				}
 			}
 		}
 	}

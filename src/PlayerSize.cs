@@ -25,7 +25,8 @@ public class PlayerSize : MonoBehaviour {
 		if(speed == 0f) {
 			speed = 2f;
 		}
-		float mscale = speed / speedToSize;
+		// Size follows the speed's magnitude, so a ball running along -z grows the same.
+		float mscale = Mathf.Abs(speed) / speedToSize;
 		playerModel.localScale = new Vector3(mscale, mscale, mscale);
 		playerCollider.radius = mscale / 2f;
 	}

@@ -111,9 +111,12 @@ public class JobTests {
 		Assert.Equal(1f, Find("Model1").transform.localScale.z);
 		Assert.Equal(0.5f, Find("Player1").GetComponent<SphereCollider>().radius);
 		SetOff();
-		Program.Hold(1f, "e");
+		Program.Hold(1f, "e", "o");
 		Assert.Equal(10f, Find("Model1").transform.localScale.z);
 		Assert.Equal(5f, Find("Player1").GetComponent<SphereCollider>().radius);
+		// Player 2 runs along -z and grows the same.
+		Assert.Equal(10f, Find("Model2").transform.localScale.z);
+		Assert.Equal(5f, Find("Player2").GetComponent<SphereCollider>().radius);
 	}
 
 	[Fact]
