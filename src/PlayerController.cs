@@ -13,12 +13,12 @@ public class PlayerController : MonoBehaviour {
 		// Input is ignored until GameController enables the motor and after a collision disables
 		// it.
 		if(playerMotor.enabled) {
-			float mhorizontal = Input.GetAxis (Buttons.horizontal+playerNumber);
-			float mvertical = Input.GetAxis (Buttons.vertical+playerNumber);
+			float horizontal = Input.GetAxis (Buttons.horizontal+playerNumber);
+			float vertical = Input.GetAxis (Buttons.vertical+playerNumber);
 			float acceleration = Input.GetAxis (Buttons.accelerate+playerNumber);
 			// Accelerate minus decelerate gives a net value, e.g. 1 - 0.5 = 0.5.
 			acceleration -= Input.GetAxis (Buttons.decelerate+ playerNumber);
-			playerMotor.Move (mhorizontal, mvertical, acceleration);
+			playerMotor.Move (horizontal, vertical, acceleration);
 		}
 	}
 }

@@ -26,9 +26,9 @@ public class PlayerSize : MonoBehaviour {
 			speed = 2f;
 		}
 		// Size follows the speed's magnitude, so a ball running along -z grows the same.
-		float mscale = Mathf.Abs(speed) / speedToSize;
-		playerModel.localScale = new Vector3(mscale, mscale, mscale);
-		playerCollider.radius = mscale / 2f;
+		float scale = Mathf.Abs(speed) / speedToSize;
+		playerModel.localScale = new Vector3(scale, scale, scale);
+		playerCollider.radius = scale / 2f;
 	}
 
 	public void ResetScale() {
