@@ -75,15 +75,15 @@ public class PlayerMotor : MonoBehaviour {
 			isInTunnel = false;
 			currentMaxSpeedZ = maxSpeedZ;
 			currentAccelerationSpeedZ = accelerationSpeedZ;
-			Vector3 speed = rigidbody.velocity;
+			Vector3 velocity = rigidbody.velocity;
 			//If we're going over max speed when we exit the tunnel, then drop down to max speed
 			if(direction == 1) {
-				speed.z = Mathf.Min(currentMaxSpeedZ, speed.z);
+				velocity.z = Mathf.Min(currentMaxSpeedZ, velocity.z);
 			}
 			else {
-				speed.z = Mathf.Max(currentMaxSpeedZ * direction, speed.z);
+				velocity.z = Mathf.Max(currentMaxSpeedZ * direction, velocity.z);
 			}
-			rigidbody.velocity = speed;
+			rigidbody.velocity = velocity;
 		}
 	}
 	
