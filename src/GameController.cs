@@ -118,6 +118,6 @@ public class GameController : MonoBehaviour {
 	private void Restarting() {
 		if(Input.anyKeyDown) {
 			Application.LoadLevel(Application.loadedLevel);
-		};
+		}
 	}
 }

@@ -10,8 +10,7 @@ public class WallCellExploder : MonoBehaviour {
 		if(other.collider.gameObject.tag == Tags.player) {
 			rigidbody.constraints = RigidbodyConstraints.None;
 			PlayerMotor motor = other.collider.gameObject.GetComponent<PlayerMotor>();
-			float dir = motor.direction;
-			rigidbody.AddForce (new Vector3(0.0f, 0.0f, 5000.0f * dir));
+			rigidbody.AddForce (new Vector3(0.0f, 0.0f, 5000.0f * motor.direction));
 			Destroy(gameObject, 1.0f);
 		}
 	}
