@@ -7,10 +7,10 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job played as a player would: the example's own scenes, frame by frame, keys held through
+/// The race played as a player would: the example's own scenes, frame by frame, keys held through
 /// Input.
 /// </summary>
-public class JobTests {
+public class RaceTests {
 
 	private static GameObject Find(string name) {
 		return GameObject.all.Find(g => g.name == name);
